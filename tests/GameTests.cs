@@ -142,14 +142,15 @@ public class GameTests
     {
         PlayerPrefs.SetInt("help", 0);
         Spaceship ship = Play();
+        Game.Wait(1);
         Shown(true, ship.helpobject);
-        Game.Wait(1.5f);
+        Game.Wait(1);
         Shown(false, ship.helpobject, ship.fishhelp);
         Shown(true, ship.avoid);
         Game.Wait(1);
         Shown(false, ship.avoid);
         Shown(true, ship.fishhelp);
-        Game.Wait(1);
+        Game.Wait(0.6f);
         Shown(false, ship.helpobject, ship.avoid, ship.fishhelp);
         Find<manager>().Resetlevel();
         Game.Wait(0.1f);
@@ -215,11 +216,13 @@ public class GameTests
         GameObject[] enemies = Enemies();
         Assert.NotEmpty(enemies);
         Assert.All(enemies, e => Assert.True(e.transform.position.x == -20 ? e.transform.localScale.x < 0 : e.transform.position.x == 13 && e.transform.localScale.x > 0));
-        GameObject pickup = Engine.objects.FirstOrDefault(o => o.activeSelf && o.name.EndsWith("(Clone)") && o.tag != "enemy");
-        float ey = enemies[0].transform.position.y, py = pickup?.transform.position.y ?? 0;
+        GameObject pickup = UnityEngine.Object.Instantiate(Find<sides>().boosterobject);
+        pickup.SetActive(true);
+        Engine.Frame();
+        float ey = enemies[0].transform.position.y, py = pickup.transform.position.y;
         Engine.Frame();
         Assert.Equal(1.5f, ey - enemies[0].transform.position.y, 3);
-        Assert.Equal(pickup == null ? 0 : 50 / 60f, py - (pickup?.transform.position.y ?? 0), 3);
+        Assert.Equal(50 / 60f, py - pickup.transform.position.y, 3);
     }
 
     [Fact]
@@ -306,6 +309,7 @@ public class GameTests
         Assert.Equal(0, Spaceship.life);
         Shown(false, enemy, ship.fish[0], ship.shield, ship.gameOverScreen);
         Assert.Equal(1, Time.timeScale);
+        Array.ForEach(new[] { ship.helpobject, ship.avoid, ship.fishhelp }, o => o.SetActive(true));
         Touch(Find<sides>().enemies[0]);
         Assert.Equal(0, Time.timeScale);
         Shown(true, ship.gameOverScreen);
