@@ -25,6 +25,18 @@ public class admanager : MonoBehaviour
         rewardedad.OnAdClosed += HandleRewardBasesVideoclosedAd;
     }
 
+    /// <summary>
+    /// The video ad is shared across scenes, so this scene's handlers come off it, and its banner goes.
+    /// </summary>
+    void OnDestroy()
+    {
+        rewardedad.OnAdLoaded -= HandleRewardBasesVideoAd;
+        rewardedad.OnAdFailedToLoad -= HandleRewardBasesVideoFailedToLoadAd;
+        rewardedad.OnAdRewarded -= HandleRewardBasesVideoRewarded;
+        rewardedad.OnAdClosed -= HandleRewardBasesVideoclosedAd;
+        bannerView.Destroy();
+    }
+
 
     /// <summary>
     /// Grants the continue and hides the button so it cannot be pressed again.

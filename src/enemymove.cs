@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class enemymove : MonoBehaviour
 {
+    // Static, so one speed is shared by all enemies; score sets it at each run's start and level.
     public static float movespeed = 60;
 
     // Start is called before the first frame update
     void Start()
     {
-        // Static, so one speed is shared by all enemies; each Start sets it to 90.
-        movespeed = 90;
+        
     }
 
     // Update is called once per frame

@@ -19,6 +19,8 @@ public class manager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        // pause is static, so a run left while paused would start with it still set.
+        pause = false;
         if(start.musicactive == false)
         {
             toggle.GetComponent<Toggle>().isOn = false;

@@ -16,11 +16,13 @@ public class score : MonoBehaviour
     
 
     /// <summary>
-    /// The stored high score is read only here; a missing key gives 0.
+    /// Each run starts at level 1's enemy speed. The stored high score is read only here; a missing
+    /// key gives 0.
     /// </summary>
     void Awake()
     {
         Score = 0;
+        enemymove.movespeed = 90;
         savedHighScore = PlayerPrefs.GetFloat("highscore");
      
     }
@@ -34,6 +36,7 @@ public class score : MonoBehaviour
         levelpanel.SetActive(true);
         yield return new WaitForSeconds(2);
         levelpanel.SetActive(false);
+        levelupaudio.SetActive(false);
     }
 
     // Update is called once per frame

@@ -35,8 +35,9 @@ public class Spaceship : MonoBehaviour
         Time.timeScale = 1;
         rb = GetComponent<Rigidbody2D>();
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        // hit is static and outlives the scene, so it is cleared for each new run.
+        // hit and life are static and outlive the scene, so they are cleared for each new run.
         hit = false;
+        life = 0;
     }
 
     // Update is called once per frame
@@ -55,7 +56,7 @@ public class Spaceship : MonoBehaviour
             dirX = Input.acceleration.x * moveSpeed * 2;
             transform.position = new Vector3(Mathf.Clamp(transform.position.x, -20f, 13f), transform.position.y, transform.position.z); //boundry for fish
 
-            if (onpressbutton) //boost mode
+            if (onpressbutton && manager.pause == false) //boost mode, on hold while paused
             {
                 // holdTime restarts at 0 every frame, so the meter drops a fixed 0.3 per frame,
                 // not per second.

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop, not the engine: it builds the scenes that the start
 // registers and runs their frames (Awake, Start, FixedUpdate, 2D trigger physics, Update, coroutines,
-// then scene loads). Nothing is drawn.
+// then scene loads, with OnDestroy). Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,9 +28,14 @@ namespace UnityEngine
             scenes[index] = build;
         }
 
-        // The old scene's objects and coroutines are gone; statics and Time.timeScale stay.
+        // The old scene's objects and coroutines are gone, its woken scripts told by OnDestroy; statics
+        // and Time.timeScale stay.
         public static void Load(int index)
         {
+            foreach (Component c in awoke)
+            {
+                c.GetType().GetMethod("OnDestroy", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
+            }
             building = new List<GameObject>();
             routines.Clear();
             awoke.Clear();

@@ -50,6 +50,11 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("banner shows at the " + position);
         }
+
+        public void Destroy()
+        {
+            Console.WriteLine("banner destroyed");
+        }
     }
 
     public class Reward : EventArgs

@@ -187,6 +187,7 @@ public class GameTests
         Assert.Equal(score.Score, PlayerPrefs.GetFloat("highscore"));
         Game.Wait(4.5f);
         Shown(false, sc.levelpanel);
+        Assert.Equal(80, enemymove.movespeed);
     }
 
     [Fact]
@@ -291,8 +292,8 @@ public class GameTests
     [Fact]
     public void LifePickupAtThreeLivesIsLeft()
     {
-        Spaceship.life = 3;
         Spaceship ship = Play();
+        Spaceship.life = 3;
         GameObject life = Touch(Find<sides>().life);
         Assert.Equal(3, Spaceship.life);
         Shown(true, ship.shield, life);
@@ -301,8 +302,8 @@ public class GameTests
     [Fact]
     public void EnemyTakesALifeThenEndsTheRun()
     {
-        Spaceship.life = 1;
         Spaceship ship = Play();
+        Spaceship.life = 1;
         ship.fish[0].SetActive(true);
         ship.shield.SetActive(true);
         GameObject enemy = Touch(Find<sides>().enemies[0]);
@@ -362,12 +363,17 @@ public class GameTests
     {
         var log = new StringWriter();
         Console.SetOut(log);
-        Spaceship ship = Play();
+        Play();
+        Find<manager>().Resetlevel();
+        Game.Wait(0.1f);
         Assert.Contains("banner shows at the Bottom", log.ToString());
+        Assert.Contains("banner destroyed", log.ToString());
+        Spaceship ship = Find<Spaceship>();
         admanager ad = Find<admanager>();
         Shown(true, ad.rewardbutton);
         Touch(Find<sides>().enemies[0]);
         ad.showrewardad();
+        Assert.Equal(1, admanager.count);
         Assert.False(Spaceship.hit);
         Assert.Equal(1, Time.timeScale);
         Shown(false, ship.gameOverScreen, ad.rewardbutton);
