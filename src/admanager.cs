@@ -19,10 +19,10 @@ public class admanager : MonoBehaviour
         RequestBanner();
         rewardedad = RewardBasedVideoAd.Instance;
         requestad();
-        rewardedad.OnAdLoaded += HandleRewardBasesVideoAd;
-        rewardedad.OnAdFailedToLoad += HandleRewardBasesVideoFailedToLoadAd;
-        rewardedad.OnAdRewarded += HandleRewardBasesVideoRewarded;
-        rewardedad.OnAdClosed += HandleRewardBasesVideoclosedAd;
+        rewardedad.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardedad.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+        rewardedad.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardedad.OnAdClosed += HandleRewardBasedVideoClosed;
     }
 
     /// <summary>
@@ -30,10 +30,10 @@ public class admanager : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        rewardedad.OnAdLoaded -= HandleRewardBasesVideoAd;
-        rewardedad.OnAdFailedToLoad -= HandleRewardBasesVideoFailedToLoadAd;
-        rewardedad.OnAdRewarded -= HandleRewardBasesVideoRewarded;
-        rewardedad.OnAdClosed -= HandleRewardBasesVideoclosedAd;
+        rewardedad.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardedad.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardedad.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+        rewardedad.OnAdClosed -= HandleRewardBasedVideoClosed;
         bannerView.Destroy();
     }
 
@@ -41,7 +41,7 @@ public class admanager : MonoBehaviour
     /// <summary>
     /// Grants the continue and hides the button so it cannot be pressed again.
     /// </summary>
-    void HandleRewardBasesVideoRewarded(object sender, Reward e)
+    void HandleRewardBasedVideoRewarded(object sender, Reward e)
     {
         Debug.Log("success");
         rewaard();
@@ -49,17 +49,17 @@ public class admanager : MonoBehaviour
     }
 
 
-    void HandleRewardBasesVideoclosedAd(object sender, EventArgs e)
+    void HandleRewardBasedVideoClosed(object sender, EventArgs e)
     {
         // Loads the next video after each close so a later show has an ad ready.
         requestad();
     }
-    void HandleRewardBasesVideoFailedToLoadAd(object sender, AdFailedToLoadEventArgs e)
+    void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs e)
     {
         // Hides the button on a failed load so the player cannot press it with no ad ready.
         rewardbutton.SetActive(false);
     }
-    void HandleRewardBasesVideoAd(object sender,EventArgs e)
+    void HandleRewardBasedVideoLoaded(object sender,EventArgs e)
     {
         rewardbutton.SetActive(true);
 
