@@ -58,20 +58,16 @@ public class Spaceship : MonoBehaviour
 
             if (onpressbutton && manager.pause == false) //boost mode, on hold while paused
             {
-                // holdTime restarts at 0 every frame, so the meter drops a fixed 0.3 per frame,
-                // not per second.
-                float holdTime = 0;
                 if (boostprogress.value > 0)
                 {
                     particle.SetActive(true);
                     if (hit == false)
                     {
 
-                        holdTime += 0.3f;
                         Time.timeScale = 2;
 
-                        //controlling boost duration
-                        boostprogress.value = boostprogress.value - holdTime;
+                        //controlling boost duration: the meter drops a fixed 0.3 per frame, not per second
+                        boostprogress.value = boostprogress.value - 0.3f;
                     }
                     else
                     {
@@ -153,11 +149,10 @@ public class Spaceship : MonoBehaviour
         }
         else if(collision.tag == "boost")  //boost pickup refills the boost meter
         {
-            int h = PlayerPrefs.GetInt("help2");
             // Three pickups add 99.99.
             boostprogress.value = boostprogress.value + 33.33f;
 
-            if(h == 0)
+            if(PlayerPrefs.GetInt("help2") == 0)
             {
                 StartCoroutine(boosterhelp());
                 PlayerPrefs.SetInt("help2", 1);
