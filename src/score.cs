@@ -107,4 +107,4 @@ public class score : MonoBehaviour
         }
 
     }
-};
+}

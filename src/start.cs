@@ -61,12 +61,12 @@ public class start : MonoBehaviour
         // the play scene.
         if (musicactive)
         {
-            musictoggle.GetComponent<Toggle>().isOn = true;
+            musictoggle.isOn = true;
             music.SetActive(true);
         }
         else
         {
-            musictoggle.GetComponent<Toggle>().isOn = false;
+            musictoggle.isOn = false;
             music.SetActive(false);
         }
 
