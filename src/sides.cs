@@ -79,9 +79,9 @@ public class sides : MonoBehaviour
             }
             if (Random.Range(0, 20) == 0)
             {
-                GameObject b = Instantiate(life);
-                b.SetActive(true);
-                b.transform.position = spawnPositions[3].transform.position;
+                GameObject extralife = Instantiate(life);
+                extralife.SetActive(true);
+                extralife.transform.position = spawnPositions[3].transform.position;
             }
         }
         
