@@ -34,7 +34,7 @@ namespace UnityEngine
         {
             foreach (Component c in awoke)
             {
-                c.GetType().GetMethod("OnDestroy", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, null);
+                Call(c, "OnDestroy");
             }
             building = new List<GameObject>();
             routines.Clear();
@@ -113,10 +113,16 @@ namespace UnityEngine
                 {
                     if (o.activeInHierarchy && (once == null || once.Add(m)))
                     {
-                        m.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(m, args);
+                        Call(m, message, args);
                     }
                 }
             }
+        }
+
+        // Runs the script's method of that name, public or not, if it has one.
+        static void Call(Component c, string message, params object[] args)
+        {
+            c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(c, args);
         }
 
         // Bodies move by their velocity; a collider that begins to overlap a body's collider sends
